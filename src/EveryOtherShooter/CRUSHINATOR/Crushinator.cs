@@ -76,7 +76,7 @@ namespace Every_Other_Shooter
             //for win-king comparison screen
             BaseHitPoints = HitPoints;
 
-            if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.NAILED_IT)
+            if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.EASY)
             {
                 shotCount = 8;
                 accel = .15f;
@@ -174,7 +174,7 @@ namespace Every_Other_Shooter
 
                 rocketVel.Normalize();
 
-                if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.NAILED_IT)
+                if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.EASY)
                 {
                     rocketVel *= 10;
                 }
@@ -212,7 +212,7 @@ namespace Every_Other_Shooter
 
                 rocketVel.Normalize();
 
-                if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.NAILED_IT)
+                if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.EASY)
                 {
                     rocketVel *= 10;
                 }

@@ -81,7 +81,7 @@ namespace Every_Other_Shooter
 
         public ParticleEmitter(ParticleEffect effectType, Rectangle gameBounds, Texture2D particleImage,
                 Texture2D glowImage, Vector2 startPosition, float particleLifeTime, 
-                long numParticles, float? emitterDirection, bool glowActive)
+                long numParticles, float? emitterDirection = null, bool glowActive = false)
         {
             this.glowActive = glowActive;
             bounds = gameBounds;

@@ -12,48 +12,6 @@ namespace Every_Other_Shooter
 {
     public partial class GameEngine : Game
     {
-        //content holders
-        #region sheets
-        public Texture2D phobosSheet;
-        public Texture2D frenzySheet;
-        public Texture2D hypercubeSheet;
-        public Texture2D probotSheet;
-        public Texture2D mineSheet;
-        public Texture2D cockroachSheet;
-        public Texture2D chaosmongerSheet;
-        public Texture2D dingbotSheet;
-        public Texture2D negatronSheet;
-        public Texture2D cycloneSheet;
-        public Texture2D impalerSheet;
-        public Texture2D martyrSheet;
-        public Texture2D demonSheet;
-        public Texture2D sparkySheet;
-        public Texture2D havocSheet;
-        #endregion
-
-        //prize names declaration
-        private Phobos phobos;
-        private Frenzy frenzy;
-        private Dingbot dingbot;
-        private Cockroach cockroach;
-        private Negatron negatron;
-        private Hypercube hypercube;
-        private Chaosmonger chaosmonger;
-        private Probot probot;
-        private Mine mine;
-        private Cyclone cyclone;
-        private Impaler impaler;
-        private Martyr martyr;
-        private Demon demon;
-        private Sparky sparky;
-        private Havoc havoc;
-
-        private bool message1Done;
-        public Level level;
-        private int charCounter;
-        public double attractTimer;
-        private SpriteList enemyScoreList;
-
 
         private void UpdateEnemiesScreen(GameTime gameTime)
         {

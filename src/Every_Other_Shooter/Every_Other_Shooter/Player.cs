@@ -938,7 +938,7 @@ namespace Every_Other_Shooter
 
             // if the user selects it
             if (GameEngine.gameSettingsData.GamePadRumble 
-                == GameEngine.GamepadRumbleOptions.RUMBLE)
+                == GameEngine.SwitchState.ON)
                 GamePad.SetVibration(LogicalPlayer.GetPlayerIndex(LogicalPlayerIndex.One),
                                      largeMotorTimer > 0 ? largeMotorSpeed : 0f,
                                      smallMotorTimer > 0 ? smallMotorSpeed : 0f);

@@ -133,7 +133,7 @@ namespace Every_Other_Shooter {
 							gameControllerBack.Animations.Add(0, animation);
 							gameControllerBack.CurrentAnimation = 0;
 
-							crystal = new Pickup(crystalSheet, new Rectangle(0, 0, 42, 42), new Vector2(42/2, 42/2), new Vector2(410, 560), level);
+							crystal = new Pickup(crystalSheet, new Rectangle(0, 0, 42, 42), new Vector2(42/2, 42/2), new Vector2(410, 560), null, null, null, null, null, null, null, null, level);
 							Animation crystalIdle = new Animation(crystalSheet.Width, crystalSheet.Height, 36, 0, 0);
 							crystal.pickupType = Pickup.PickupType.CRYSTAL;
 							crystal.currentState = Pickup.CurrentState.IDLE;
@@ -142,7 +142,7 @@ namespace Every_Other_Shooter {
 							crystal.Animations.Add(0, crystalIdle);
 							crystal.CurrentAnimation = 0;
 
-							key = new Pickup(bonusKey, new Rectangle(0, 0, 48, 20), new Vector2(48/2, 20/2), new Vector2(560, 560), level);
+							key = new Pickup(bonusKey, new Rectangle(0, 0, 48, 20), new Vector2(48/2, 20/2), new Vector2(560, 560), null, null, null, null, null, null, null, null, level);
 							Animation keySheet = new Animation(bonusKey.Width, bonusKey.Height, 1, 0, 0);
 							key.pickupType = Pickup.PickupType.KEY;
 							key.Duration = 999;
@@ -151,12 +151,12 @@ namespace Every_Other_Shooter {
 							key.Animations.Add(0, keySheet);
 							key.CurrentAnimation = 0;
 				
-							slow = new Pickup(slowDown, new Rectangle(0, 0, 64, 64), new Vector2(64/2, 64/2), new Vector2(710, 560), level);
+							slow = new Pickup(slowDown, new Rectangle(0, 0, 64, 64), new Vector2(64/2, 64/2), new Vector2(710, 560), null, null, null, null, null, null, null, null, level);
 							slow.pickupType = Pickup.PickupType.SLOW_DOWN;
 							slow.Duration = 999;
 							slow.currentState = Pickup.CurrentState.IDLE;
 							
-							nuke = new Pickup(smartBomb, new Rectangle(0, 0, 64, 64), new Vector2(64/2, 64/2), new Vector2(860, 560), level);
+							nuke = new Pickup(smartBomb, new Rectangle(0, 0, 64, 64), new Vector2(64/2, 64/2), new Vector2(860, 560), null, null, null, null, null, null, null, null, level);
 							nuke.pickupType = Pickup.PickupType.SMART_BOMB;
 							nuke.Duration = 999;
 							nuke.currentState = Pickup.CurrentState.IDLE;
