@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Every_Other_Shooter;
+
+namespace EveryOtherShooter.Tests
+{
+    /// <summary>
+    /// Starts the real GameEngine as Program does and plays a script through it, a step a frame,
+    /// with an SDL virtual Xbox pad attached from inside the game loop.
+    /// </summary>
+    public sealed class GameRun : GameComponent
+    {
+        [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
+        [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickDetachVirtual(int deviceIndex);
+        [DllImport("libSDL2-2.0.so.0")] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
+        [DllImport("libSDL2-2.0.so.0")] static extern void SDL_JoystickClose(IntPtr joystick);
+        [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
+        [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+
+        public enum Button { A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6, LeftShoulder = 9, RightShoulder = 10,
+                             DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14 }
+
+        public readonly GameEngine Game;
+        public int Frame;
+        readonly IEnumerator<bool> script;
+        readonly bool withPad;
+        int padIndex = -1;
+        IntPtr pad;
+        Exception failure;
+
+        // a fresh save folder, and the game's static state as a new process has it
+        public static string NewSaveFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "eos-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        public static string SaveFile(string dataHome, string name)
+        {
+            return Path.Combine(dataHome, "Every Other Shooter", name);
+        }
+
+        GameRun(GameEngine game, Func<GameRun, IEnumerable<bool>> play, bool withPad) : base(game)
+        {
+            Game = game;
+            this.withPad = withPad;
+            script = play(this).GetEnumerator();
+        }
+
+        /// <summary>
+        /// Runs the game until the script ends (each item is one frame; false fails the run)
+        /// </summary>
+        public static void Play(string dataHome, Func<GameRun, IEnumerable<bool>> play, bool withPad = true, bool trial = true)
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            Guide.SimulateTrialMode = trial;
+            GameEngine.currentGameState = GameEngine.GameState.STORAGE_DEVICE_SELECT;
+            GameEngine.lastGameState = GameEngine.GameState.STORAGE_DEVICE_SELECT;
+            GameEngine.storageDevice = null;
+            GameEngine.saveDisabled = false;
+            GameEngine.slowDownFactor = 1;
+
+            GameRun run;
+            using (GameEngine game = new GameEngine())
+            {
+                run = new GameRun(game, play, withPad);
+                game.Components.Add(run);
+                game.Run();
+                run.Release();
+            }
+            if (run.failure != null)
+                throw new Exception("script failed at frame " + run.Frame, run.failure);
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            Frame++;
+            if (withPad && pad == IntPtr.Zero)
+            {
+                padIndex = SDL_JoystickAttachVirtual(1, 6, 15, 0);
+                pad = SDL_JoystickOpen(padIndex);
+                SetAxis(4, -32768);
+                SetAxis(5, -32768);
+            }
+            try
+            {
+                if (!script.MoveNext())
+                {
+                    Game.Exit();
+                    return;
+                }
+                if (!script.Current)
+                    throw new Exception("the script gave up");
+            }
+            catch (Exception e)
+            {
+                failure = e;
+                Game.Exit();
+            }
+        }
+
+        void Release()
+        {
+            if (pad != IntPtr.Zero)
+            {
+                SDL_JoystickClose(pad);
+                SDL_JoystickDetachVirtual(padIndex);
+                pad = IntPtr.Zero;
+            }
+        }
+
+        public void Set(Button button, bool down)
+        {
+            SDL_JoystickSetVirtualButton(pad, (int)button, (byte)(down ? 1 : 0));
+        }
+
+        public void SetAxis(int axis, short value)
+        {
+            SDL_JoystickSetVirtualAxis(pad, axis, value);
+        }
+
+        /// <summary>
+        /// Frames that wait until the condition holds; the run fails after maxFrames
+        /// </summary>
+        public IEnumerable<bool> Until(Func<bool> condition, int maxFrames = 1800)
+        {
+            for (int i = 0; !condition(); i++)
+                yield return i < maxFrames;
+        }
+
+        public IEnumerable<bool> Wait(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+                yield return true;
+        }
+
+        /// <summary>
+        /// Presses a button for a few frames and lets it go
+        /// </summary>
+        public IEnumerable<bool> Press(Button button)
+        {
+            Set(button, true);
+            foreach (bool b in Wait(3)) yield return b;
+            Set(button, false);
+            foreach (bool b in Wait(3)) yield return b;
+        }
+
+        public static bool In(GameEngine.GameState state)
+        {
+            return GameEngine.currentGameState == state;
+        }
+    }
+}
