@@ -1,16 +1,22 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Every_Other_Shooter;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace EveryOtherShooter.Tests
 {
     /// <summary>
     /// Starts the real GameEngine as Program does and plays a script through it, a step a frame,
-    /// with an SDL virtual Xbox pad attached from inside the game loop.
+    /// with an SDL virtual Xbox pad attached from inside the game loop. A process holds one game
+    /// at most (a second one crashes in MonoGame's start-up), so each run is a process of its own:
+    /// this assembly started with the script's name.
     /// </summary>
     public sealed class GameRun : GameComponent
     {
@@ -24,7 +30,7 @@ namespace EveryOtherShooter.Tests
         public enum Button { A = 0, B = 1, X = 2, Y = 3, Back = 4, Start = 6, LeftShoulder = 9, RightShoulder = 10,
                              DPadUp = 11, DPadDown = 12, DPadLeft = 13, DPadRight = 14 }
 
-        public readonly GameEngine Game;
+        public new readonly GameEngine Game;
         public int Frame;
         readonly IEnumerator<bool> script;
         readonly bool withPad;
@@ -53,9 +59,42 @@ namespace EveryOtherShooter.Tests
         }
 
         /// <summary>
-        /// Runs the game until the script ends (each item is one frame; false fails the run)
+        /// Runs the game in a new process until the script, a static method, ends (each item is one
+        /// frame; false fails the run)
         /// </summary>
-        public static void Play(string dataHome, Func<GameRun, IEnumerable<bool>> play, bool withPad = true, bool trial = true)
+        public static void Start(string dataHome, Func<GameRun, IEnumerable<bool>> script, bool withPad = true, bool trial = true)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("dotnet");
+            foreach (string arg in new[] { Assembly.GetExecutingAssembly().Location, script.Method.DeclaringType.FullName,
+                                           script.Method.Name, dataHome, withPad.ToString(), trial.ToString() })
+                start.ArgumentList.Add(arg);
+            start.RedirectStandardOutput = true;
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                    throw new Exception(script.Method.Name + " failed:\n" + output);
+            }
+        }
+
+        public static int Main(string[] args)
+        {
+            MethodInfo method = Type.GetType(args[0]).GetMethod(args[1]);
+            try
+            {
+                Play(args[2], (Func<GameRun, IEnumerable<bool>>)method.CreateDelegate(typeof(Func<GameRun, IEnumerable<bool>>)),
+                     bool.Parse(args[3]), bool.Parse(args[4]));
+                return 0;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e);
+                return 1;
+            }
+        }
+
+        static void Play(string dataHome, Func<GameRun, IEnumerable<bool>> play, bool withPad = true, bool trial = true)
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             Guide.SimulateTrialMode = trial;
