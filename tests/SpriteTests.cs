@@ -9,7 +9,7 @@ namespace EveryOtherShooter.Tests
 {
     public class SpriteTests
     {
-        static readonly GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1.0 / 60));
+        static readonly GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromTicks(166667));
 
         static Texture2D Image(GraphicsDevice device, int width, int height, Func<int, int, bool> opaque)
         {
