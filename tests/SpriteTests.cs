@@ -9,8 +9,6 @@ namespace EveryOtherShooter.Tests
 {
     public class SpriteTests
     {
-        static readonly GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromTicks(166667));
-
         static Texture2D Image(GraphicsDevice device, int width, int height, Func<int, int, bool> opaque)
         {
             Color[] pixels = new Color[width * height];
@@ -65,12 +63,11 @@ namespace EveryOtherShooter.Tests
             Sprite sprite = new Sprite(null, new Rectangle(0, 0, 20, 10), null, new Vector2(100, 100), new Vector2(2, -3));
             Assert.Equal(new Rectangle(90, 95, 20, 10), sprite.boundingBox);
 
-            sprite.Update(frame);
-            sprite.Update(frame);
+            // three frames' worth of game time
+            sprite.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.05)));
 
-            Assert.Equal(104, sprite.pos.X, 2);
-            Assert.Equal(94, sprite.pos.Y, 2);
-            Assert.Equal(new Rectangle(94, 89, 20, 10), sprite.boundingBox);
+            Assert.Equal(new Vector2(106, 91), sprite.pos);
+            Assert.Equal(new Rectangle(96, 86, 20, 10), sprite.boundingBox);
         }
 
         [Fact]
