@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
 using Every_Other_Shooter;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -178,15 +179,27 @@ namespace EveryOtherShooter.Tests
                 yield return true;
         }
 
+        static readonly Dictionary<Button, Buttons> padButtons = new Dictionary<Button, Buttons> {
+            { Button.A, Buttons.A }, { Button.B, Buttons.B }, { Button.X, Buttons.X }, { Button.Y, Buttons.Y },
+            { Button.Back, Buttons.Back }, { Button.Start, Buttons.Start },
+            { Button.LeftShoulder, Buttons.LeftShoulder }, { Button.RightShoulder, Buttons.RightShoulder },
+            { Button.DPadUp, Buttons.DPadUp }, { Button.DPadDown, Buttons.DPadDown },
+            { Button.DPadLeft, Buttons.DPadLeft }, { Button.DPadRight, Buttons.DPadRight } };
+
         /// <summary>
-        /// Presses a button for a few frames and lets it go
+        /// Presses a button until the game has read it down, then lets it go until the game has read
+        /// it up. When drawing is slow the game runs several updates between two reads of the pad,
+        /// so a press held for a fixed number of frames can go unseen.
         /// </summary>
         public IEnumerable<bool> Press(Button button)
         {
-            Set(button, true);
-            foreach (bool b in Wait(3)) yield return b;
-            Set(button, false);
-            foreach (bool b in Wait(3)) yield return b;
+            foreach (bool down in new[] { true, false })
+            {
+                Set(button, down);
+                yield return true;
+                for (int i = 0; GamePad.GetState(PlayerIndex.One).IsButtonDown(padButtons[button]) != down; i++)
+                    yield return i < 120;
+            }
         }
 
         public static bool In(GameEngine.GameState state)

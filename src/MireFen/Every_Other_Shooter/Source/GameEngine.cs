@@ -649,7 +649,6 @@ namespace Every_Other_Shooter
                     prevGamePadState.Buttons.A == ButtonState.Released)
                 {
                     UnloadContent();
-                    Dispose();                    
                     Exit();
                 }
 
@@ -736,7 +735,6 @@ namespace Every_Other_Shooter
                 if (prevGamePadState.Buttons.B == ButtonState.Released)
                 {
                     UnloadContent();
-                    Dispose();
                     Exit();
                 }
             }
@@ -1004,6 +1002,13 @@ namespace Every_Other_Shooter
 
             if (delayTimer >= 5.0f)
             {
+                // a save that could not be read skipped the self test, which loads the levels
+                if (levelData.Count == 0)
+                {
+                    sfxCategory.SetVolume(gameSettingsData.GameSoundVolume / (float)(10));
+                    LoadLevelData();
+                }
+
                 attractTimer = 15.0f;
                 currentGameState = GameState.TITLE_SCREEN;
             }
