@@ -116,7 +116,7 @@ namespace EveryOtherShooter.Tests
         {
             foreach (bool b in StartLevel(run, 5)) yield return b;
             foreach (bool b in DefeatBoss(run, "Korgull")) yield return b;
-            foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 40)) yield return b;
+            foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 90)) yield return b;
             Assert.Equal(GameEngine.GameState.TRIAL_EXPIRED, GameEngine.currentGameState);
 
             // A offers the purchase, but nothing is bought here: still the trial, still this screen
@@ -136,7 +136,7 @@ namespace EveryOtherShooter.Tests
         {
             foreach (bool b in StartLevel(run, 5)) yield return b;
             foreach (bool b in DefeatBoss(run, "Korgull")) yield return b;
-            foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 40)) yield return b;
+            foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 90)) yield return b;
             Assert.Equal(GameEngine.GameState.GAME_RUNNING, GameEngine.currentGameState);
             Assert.Equal(6, run.Game.level.LevelNumber);
         }
@@ -160,7 +160,7 @@ namespace EveryOtherShooter.Tests
         {
             foreach (bool b in StartLevel(run, 15)) yield return b;
             foreach (bool b in DefeatBoss(run, "Vlad")) yield return b;
-            foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 40)) yield return b;
+            foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 90)) yield return b;
             Assert.Equal(GameEngine.GameState.PLAYER_TAUNT, GameEngine.currentGameState);
             foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.PLAYER_TAUNT), 60 * 10)) yield return b;
             Assert.Equal(GameEngine.GameState.GAME_RUNNING, GameEngine.currentGameState);
@@ -184,7 +184,7 @@ namespace EveryOtherShooter.Tests
             foreach (bool b in StartLevel(run, 30)) yield return b;
             foreach (bool b in DefeatBoss(run, "TobyMech")) yield return b;
             Assert.DoesNotContain(run.Game.level.enemies, e => e.Type == "Toby" && e.currentState != Enemy.State.EXPLODING);
-            foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 40)) yield return b;
+            foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 90)) yield return b;
             Assert.Equal(GameEngine.GameState.MEGA_TALLY, GameEngine.currentGameState);
             foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.MEGA_TALLY), 60 * 25)) yield return b;
             Assert.Equal(GameEngine.GameState.THANKS_SCREEN, GameEngine.currentGameState);

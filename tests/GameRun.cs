@@ -22,9 +22,7 @@ namespace EveryOtherShooter.Tests
     public sealed class GameRun : GameComponent
     {
         [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
-        [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickDetachVirtual(int deviceIndex);
         [DllImport("libSDL2-2.0.so.0")] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
-        [DllImport("libSDL2-2.0.so.0")] static extern void SDL_JoystickClose(IntPtr joystick);
         [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
         [DllImport("libSDL2-2.0.so.0")] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
 
@@ -35,7 +33,6 @@ namespace EveryOtherShooter.Tests
         public int Frame;
         readonly IEnumerator<bool> script;
         readonly bool withPad;
-        int padIndex = -1;
         IntPtr pad;
         Exception failure;
 
@@ -72,10 +69,14 @@ namespace EveryOtherShooter.Tests
             start.RedirectStandardOutput = true;
             using (Process process = Process.Start(start))
             {
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
+                System.Threading.Tasks.Task<string> output = process.StandardOutput.ReadToEndAsync();
+                if (!process.WaitForExit(600000))
+                {
+                    process.Kill();
+                    throw new Exception(script.Method.Name + " did not end");
+                }
                 if (process.ExitCode != 0)
-                    throw new Exception(script.Method.Name + " failed:\n" + output);
+                    throw new Exception(script.Method.Name + " failed:\n" + output.Result);
             }
         }
 
@@ -105,14 +106,11 @@ namespace EveryOtherShooter.Tests
             GameEngine.saveDisabled = false;
             GameEngine.slowDownFactor = 1;
 
-            GameRun run;
-            using (GameEngine game = new GameEngine())
-            {
-                run = new GameRun(game, play, withPad);
-                game.Components.Add(run);
-                game.Run();
-                run.Release();
-            }
+            // the process ends with the run, so the game is not disposed: SDL's shut-down can hang
+            GameEngine game = new GameEngine();
+            GameRun run = new GameRun(game, play, withPad);
+            game.Components.Add(run);
+            game.Run();
             if (run.failure != null)
                 throw new Exception("script failed at frame " + run.Frame, run.failure);
         }
@@ -122,8 +120,7 @@ namespace EveryOtherShooter.Tests
             Frame++;
             if (withPad && pad == IntPtr.Zero)
             {
-                padIndex = SDL_JoystickAttachVirtual(1, 6, 15, 0);
-                pad = SDL_JoystickOpen(padIndex);
+                pad = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
                 SetAxis(4, -32768);
                 SetAxis(5, -32768);
             }
@@ -141,16 +138,6 @@ namespace EveryOtherShooter.Tests
             {
                 failure = e;
                 Game.Exit();
-            }
-        }
-
-        void Release()
-        {
-            if (pad != IntPtr.Zero)
-            {
-                SDL_JoystickClose(pad);
-                SDL_JoystickDetachVirtual(padIndex);
-                pad = IntPtr.Zero;
             }
         }
 

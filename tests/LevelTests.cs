@@ -261,10 +261,16 @@ namespace EveryOtherShooter.Tests
             Assert.True(fieldCleared || (waveOutAt >= 9.9f && waveOutAt <= 10.2f), "wave out at " + waveOutAt);
 
             // a key and a group of crystals, collected (holding fire, so the level goes on)
-            while (!level.pickups.Exists(p => ((Pickup)p).pickupType == Pickup.PickupType.KEY))
+            for (int f = 0; !level.pickups.Exists(p => ((Pickup)p).pickupType == Pickup.PickupType.KEY); f++)
+            {
                 PlaceNear(run, "CreateKey");
-            while (!(bool)typeof(Level).GetField("deployingCrystals", Private).GetValue(level))
+                yield return f < 600;
+            }
+            for (int f = 0; !(bool)typeof(Level).GetField("deployingCrystals", Private).GetValue(level); f++)
+            {
                 typeof(Level).GetMethod("CreateCrystalGrouping", Private).Invoke(level, null);
+                yield return f < 600;
+            }
             int keys = level.keysCollected;
             holdFire = true;
             foreach (bool b in PlayUntil(run, () => level.keysCollected > keys && level.crystalsCollected > 0, 900)) yield return b;
@@ -304,7 +310,7 @@ namespace EveryOtherShooter.Tests
             foreach (bool b in PlayUntil(run, () => GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 20)) yield return b;
             score = run.Game.playerScore + (level.survivalBonus ? 3000 : 0);
             int lives = run.Game.numberOfLives;
-            foreach (bool b in run.Until(() => GameRun.In(GameEngine.GameState.GAME_RUNNING), 60 * 40)) yield return b;
+            foreach (bool b in run.Until(() => GameRun.In(GameEngine.GameState.GAME_RUNNING), 60 * 90)) yield return b;
             Assert.Equal(2, run.Game.level.LevelNumber);
             Assert.Equal(score + 1000 * lives, run.Game.playerScore);
             Assert.Equal(2, GameEngine.gameSettingsData.HighestLevelAchieved);

@@ -20,7 +20,6 @@ namespace Every_Other_Shooter
 
         protected ChunkEmitter materializer;
         private bool materializeRandom;
-        private bool spawnImmediately;
 
         public int? HitPoints { get; set; }
         protected int? BaseHitPoints { get; set; }
@@ -42,7 +41,6 @@ namespace Every_Other_Shooter
             HitPoints = hitPoints;
             BaseHitPoints = hitPoints;
             this.materializeRandom = materializeRandom;
-            this.spawnImmediately = spawnImmediately;
         }
 
         /// <summary>

@@ -26,7 +26,6 @@ namespace Every_Other_Shooter
         protected float depth;
         protected Color colour = Color.White;
         protected SpriteEffects spriteFlip;
-        protected float collisionRadius;
         public bool markedForDeletion = false;
         public Rectangle boundingBox;
 
@@ -65,8 +64,6 @@ namespace Every_Other_Shooter
                 this.colour = colour.Value;
             if (spriteFlip != null)
                 this.spriteFlip = spriteFlip.Value;
-            if (collisionRadius != null)
-                this.collisionRadius = (float)collisionRadius;
 
             UpdateBoundingBox();
         }

@@ -1,16 +1,16 @@
 using System;
-using System.Threading.Tasks;
 
 namespace Every_Other_Shooter
 {
     /// <summary>
-    /// Runs a delegate on a worker thread without waiting for it
+    /// Runs a delegate and lets its result go. It runs on the calling thread: on a worker
+    /// thread, Level.LoadEntities would fill the enemy list while Level.Update walks it.
     /// </summary>
     public static class AsyncHelper
     {
         public static void FireAndForget(Delegate d, params object[] args)
         {
-            Task.Run(() => d.DynamicInvoke(args));
+            d.DynamicInvoke(args);
         }
     }
 }
