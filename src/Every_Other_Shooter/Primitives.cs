@@ -8,7 +8,8 @@ namespace Every_Other_Shooter
     /// </summary>
     public class Primitives
     {
-        private Texture2D pixel;
+        // one white pixel, shared by every square
+        private static Texture2D pixel;
         private Rectangle square;
 
         public float Thickness = 1;
@@ -16,8 +17,11 @@ namespace Every_Other_Shooter
 
         public Primitives(GraphicsDevice graphicsDevice)
         {
-            pixel = new Texture2D(graphicsDevice, 1, 1);
-            pixel.SetData(new Color[] { Color.White });
+            if (pixel == null)
+            {
+                pixel = new Texture2D(graphicsDevice, 1, 1);
+                pixel.SetData(new Color[] { Color.White });
+            }
         }
 
         public void CreateSquare(Vector2 topLeft, Vector2 bottomRight)
