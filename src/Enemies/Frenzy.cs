@@ -15,8 +15,6 @@ namespace Every_Other_Shooter
         Vector2 jolt;
         GameEngine gameReference;
 
-        Vector2 bulletVel;
-
         public Frenzy(Texture2D texture, Rectangle frameRect, Vector2? pivot, Vector2? pos, Vector2? vel, Vector2? scale, float? rot, float? rotVel, float? depth, Color? colour,
                         SpriteEffects? spriteFlip, float? collisionRadius, int? hitPoints, bool materializeRandom, GameEngine gameReference)
             : base(texture, frameRect, pivot, pos, vel, scale, rot, rotVel, depth, colour, spriteFlip, collisionRadius, hitPoints, materializeRandom, false)
@@ -51,21 +49,6 @@ namespace Every_Other_Shooter
                                            MathHelper.Lerp(-MaxSpeed, MaxSpeed, (float)GameEngine.random.NextDouble()));
 
                         vel = (desiredVelocity * MaxSpeed) + jolt;
-
-                        // now and then a shot flung out the way it is spinning
-                        if (GameEngine.random.Next(60) == 1)
-                        {
-                            bulletVel = new Vector2((float)Math.Cos(rot), (float)Math.Sin(rot)) * 400f;
-
-                            Shrapnel shrapnel = new Shrapnel(gameReference.enemyShot, GameEngine.gameBounds, "WILLIAMS_ULTRA", new Rectangle(0, 0, gameReference.enemyShot.Width, gameReference.enemyShot.Height), pos, bulletVel, new Vector2(1, 1), null, null, 0, 6);
-                            Animation shrapnelAnim = new Animation(gameReference.enemyShot.Width, gameReference.enemyShot.Height, 1, 0, 0);
-                            shrapnel.Animations.Add(0u, shrapnelAnim);
-                            shrapnel.CurrentAnimation = 0u;
-                            shrapnelAnim.FramesPerSecond = 15;
-                            gameReference.level.shrapnel.Add(shrapnel);
-
-                            GameEngine.soundBank.PlayCue("Shot2");
-                        }
 
                         break;
                     }

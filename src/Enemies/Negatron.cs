@@ -13,7 +13,6 @@ namespace Every_Other_Shooter
     {
         Level levelReference;
         Vector2 desiredVelocity;
-        Vector2 bulletVel;
 
         public Negatron(Texture2D texture, Rectangle frameRect, Vector2? pivot, Vector2? pos, Vector2? vel, Vector2? scale, float? rot, float? rotVel, float? depth, Color? colour,
                         SpriteEffects? spriteFlip, float? collisionRadius, int? hitPoints, bool materializeRandom, Texture2D hitMask, Level levelReference)
@@ -50,23 +49,6 @@ namespace Every_Other_Shooter
                         desiredVelocity.Normalize();
 
                         vel = desiredVelocity * MaxSpeed;
-
-                        // the enemies screen has no level to shoot into
-                        if (levelReference != null && GameEngine.random.Next(100) == 1)
-                        {
-                            bulletVel = Target - pos;
-                            bulletVel.Normalize();
-                            bulletVel *= 5f;
-
-                            GlowShot glowShot = new GlowShot(levelReference.gameEngine.boltShot, levelReference.gameEngine.boltGlow, Color.Red, null, null, new Rectangle(0, 0, 40, 44), pos, bulletVel, null, levelReference);
-                            Animation glowShotAnim = new Animation(levelReference.gameEngine.boltShot.Width, levelReference.gameEngine.boltShot.Height, 7, 0, 0);
-                            glowShotAnim.FramesPerSecond = 20;
-                            glowShot.Animations.Add(0u, glowShotAnim);
-                            glowShot.CurrentAnimation = 0u;
-
-                            levelReference.enemyBullets.Add(glowShot);
-                            GameEngine.soundBank.PlayCue("ElectricShock");
-                        }
 
                         break;
                     }
