@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Every_Other_Shooter;
@@ -159,6 +160,16 @@ namespace EveryOtherShooter.Tests
         public static IEnumerable<bool> VladThenTheTaunt(GameRun run)
         {
             foreach (bool b in StartLevel(run, 15)) yield return b;
+
+            // Vlad's laser: its sound starts once an attack, not again on every frame of the beam
+            Func<bool> shooting = () => run.Game.level.enemies.Any(e => e.Type == "Vlad" && e.currentState == Enemy.State.SHOOTING);
+            foreach (bool b in run.Until(shooting, 60 * 20)) yield return b;
+            List<Cue> cues = (List<Cue>)typeof(AudioEngine).GetField("ActiveCues", BindingFlags.NonPublic | BindingFlags.Instance)
+                                                           .GetValue(run.Game.audioEngine);
+            HashSet<Cue> blasts = new HashSet<Cue>();
+            foreach (bool b in run.Until(() => { blasts.UnionWith(cues.Where(c => c.Name == "LaserBlast")); return !shooting(); }, 600)) yield return b;
+            Assert.Single(blasts);
+
             foreach (bool b in DefeatBoss(run, "Vlad")) yield return b;
             foreach (bool b in run.Until(() => !GameRun.In(GameEngine.GameState.LEVEL_TALLY), 60 * 90)) yield return b;
             Assert.Equal(GameEngine.GameState.PLAYER_TAUNT, GameEngine.currentGameState);

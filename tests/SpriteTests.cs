@@ -71,6 +71,21 @@ namespace EveryOtherShooter.Tests
         }
 
         [Fact]
+        public void AssigningTheCurrentAnimationAgainKeepsItsFrame()
+        {
+            Sprite sprite = new Sprite(null, new Rectangle(0, 0, 30, 10), null, new Vector2(100, 100));
+            Animation frames = new Animation(30, 10, 3, 0, 0);
+            frames.FramesPerSecond = 10;
+            sprite.Animations.Add(0, frames);
+            sprite.CurrentAnimation = 0;
+
+            sprite.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.15)));
+            Assert.Equal(1, frames.currentFrame);
+            sprite.CurrentAnimation = 0;
+            Assert.Equal(1, frames.currentFrame);
+        }
+
+        [Fact]
         public void ChunkEmitterFinishesAndLeavesItsList()
         {
             ChunkEmitterList list = new ChunkEmitterList();

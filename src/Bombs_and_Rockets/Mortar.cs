@@ -40,6 +40,9 @@ namespace Every_Other_Shooter
             Immune = false;
             this.currentState = State.CHASING;
             this.Type = "Mortar";
+            // the trail starts where the mortar does
+            for (int i = 0; i < previousPos.Length; i++)
+                previousPos[i] = this.pos;
         }
 
         private void Explode()

@@ -34,6 +34,9 @@ namespace Every_Other_Shooter
             Immune = false;
             this.currentState = State.CHASING;
             this.Type = "Rocket";
+            // the trail starts where the rocket does
+            for (int i = 0; i < previousPos.Length; i++)
+                previousPos[i] = this.pos;
         }
 
         public override void Update(GameTime gameTime)

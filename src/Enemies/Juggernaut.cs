@@ -59,6 +59,8 @@ namespace Every_Other_Shooter
         public override void Reset()
         {
             idleCounter = 0;
+            explodeCounter = 0;
+            explosionTimer = 0;
             timer = 0;
             wanderDuration = 0;
             vel = Vector2.Zero;
@@ -231,6 +233,10 @@ namespace Every_Other_Shooter
                             int min = -14;
                             int max = 43;
 
+                            // undo a shake that no draw has undone yet
+                            pos.X -= randX;
+                            pos.Y -= randY;
+
                             randX = GameEngine.random.Next(min, max);
                             randY = GameEngine.random.Next(min, max);
 
@@ -317,8 +323,8 @@ namespace Every_Other_Shooter
                     new Rectangle(0, 0, gameReference.bossBar.Width, 24), ColorCycler.BluePulse);
             }
             message = "BOSS";
-            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((GameEngine.center.X - (gameReference.williamsFont.MeasureString(message).Length() / 2)) + 2, 680), Color.Black);
-            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((GameEngine.center.X - (gameReference.williamsFont.MeasureString(message).Length() / 2)), 678), ColorCycler.RGB);
+            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((GameEngine.center.X - (gameReference.williamsFont.MeasureString(message).X / 2)) + 2, 680), Color.Black);
+            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((GameEngine.center.X - (gameReference.williamsFont.MeasureString(message).X / 2)), 678), ColorCycler.RGB);
 
             //Undo the EnemyExplosion random position before round is over...
             if (currentState == Enemy.State.EXPLODING && GameEngine.currentGameState != GameEngine.GameState.GAME_PAUSED
@@ -326,6 +332,8 @@ namespace Every_Other_Shooter
             {
                 pos.X -= randX;
                 pos.Y -= randY;
+                randX = 0;
+                randY = 0;
             }
         }
     }

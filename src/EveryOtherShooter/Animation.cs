@@ -163,6 +163,8 @@ namespace Every_Other_Shooter
         {
             currentFrame = 0;
             timer = 0f;
+            AnimationComplete = false;
+            AnimationDirection = animationDirection.FORWARD;
         }
     }
 }

@@ -77,7 +77,7 @@ namespace Every_Other_Shooter
                 {
                     throw (new Exception("Invalid animation specified."));
                 }
-                if (currentAnimation == 0 || !currentAnimation.Equals(value))
+                if (!currentAnimation.Equals(value))
                 {
                     currentAnimation = value;
                     this.Animations[currentAnimation].Reset();

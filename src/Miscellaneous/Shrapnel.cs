@@ -83,25 +83,25 @@ namespace Every_Other_Shooter
             {
                 case "RED_PULSE":
                     {
-                        spriteBatch.Draw(texture, pos, null, ColorCycler.RedPulse * opacity, rot, origin, 1, SpriteEffects.None, 0);
+                        spriteBatch.Draw(texture, pos, null, ColorCycler.RedPulse * opacity, rot, origin, scale, SpriteEffects.None, 0);
 
                         break;
                     }
                 case "WILLIAMS_ULTRA":
                     {
-                        spriteBatch.Draw(texture, pos, null, ColorCycler.WilliamsUltra * opacity, rot, origin, 1, SpriteEffects.None, 0);
+                        spriteBatch.Draw(texture, pos, null, ColorCycler.WilliamsUltra * opacity, rot, origin, scale, SpriteEffects.None, 0);
 
                         break;
                     }
                 case "WILLIAMS_STANDARD":
                     {
-                        spriteBatch.Draw(texture, pos, null, ColorCycler.WilliamsStandard[0] * opacity, rot, origin, 1, SpriteEffects.None, 0);
+                        spriteBatch.Draw(texture, pos, null, ColorCycler.WilliamsStandard[0] * opacity, rot, origin, scale, SpriteEffects.None, 0);
 
                         break;
                     }
                 case "RGB":
                     {
-                        spriteBatch.Draw(texture, pos, null, ColorCycler.RGB * opacity, rot, origin, 1, SpriteEffects.None, 0);
+                        spriteBatch.Draw(texture, pos, null, ColorCycler.RGB * opacity, rot, origin, scale, SpriteEffects.None, 0);
 
                         break;
                     }

@@ -116,7 +116,7 @@ namespace Every_Other_Shooter
             toby.Enabled = false;
             gameReference.level.enemies.Add(toby);
 
-            mortarShot = gameReference.Content.Load<Texture2D>("Graphics/RocketShot");
+            mortarShot = gameReference.Content.Load<Texture2D>("Graphics/MortarShot");
             rocketShot = gameReference.Content.Load<Texture2D>("Graphics/RocketShot");
 
             mortarOffsets.Add(new Vector2(-136, -94));
@@ -265,7 +265,10 @@ namespace Every_Other_Shooter
         {
             foreach (Vector2 offset in mortarOffsets)
             {
-                mortarVel = RandomVector(-4, 4);
+                do
+                {
+                    mortarVel = RandomVector(-4, 4);
+                } while (mortarVel == Vector2.Zero);
                 mortarVel.Normalize();
 
                 if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.EASY)
@@ -508,6 +511,10 @@ namespace Every_Other_Shooter
                         int min = -14;
                         int max = 43;
 
+                        // undo a shake that no draw has undone yet
+                        pos.X -= randX;
+                        pos.Y -= randY;
+
                         randX = GameEngine.random.Next(min, max);
                         randY = GameEngine.random.Next(min, max);
 
@@ -652,9 +659,9 @@ namespace Every_Other_Shooter
 
             message = "BOSS";
             spriteBatch.DrawString(gameReference.williamsFont, message,
-                                   new Vector2(GameEngine.center.X - gameReference.williamsFont.MeasureString(message).Length() / 2 + 2, 680), Color.Black);
+                                   new Vector2(GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2 + 2, 680), Color.Black);
             spriteBatch.DrawString(gameReference.williamsFont, message,
-                                   new Vector2(GameEngine.center.X - gameReference.williamsFont.MeasureString(message).Length() / 2, 678), ColorCycler.RGB);
+                                   new Vector2(GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2, 678), ColorCycler.RGB);
 
             // return our position back to the way it was
             if (currentState == State.EXPLODING && GameEngine.currentGameState != GameEngine.GameState.GAME_PAUSED &&
@@ -662,6 +669,8 @@ namespace Every_Other_Shooter
             {
                 pos.X -= randX;
                 pos.Y -= randY;
+                randX = 0;
+                randY = 0;
             }
         }
         #endregion

@@ -111,6 +111,8 @@ namespace Every_Other_Shooter
 
         public override void Reset()
         {
+            explodeCounter = 0;
+            explosionTimer = 0;
             vel = Vector2.Zero;
             currentState = State.IDLE;
 
@@ -345,6 +347,10 @@ namespace Every_Other_Shooter
                     {
                         int min = -14;
                         int max = 13 + 30;
+                        // undo a shake that no draw has undone yet
+                        pos.X -= randX;
+                        pos.Y -= randY;
+
                         randX = GameEngine.random.Next(min, max);
                         randY = GameEngine.random.Next(min, max);
                         pos.X += randX;
@@ -417,14 +423,16 @@ namespace Every_Other_Shooter
                 spriteBatch.Draw(gameReference.bossBar, new Rectangle((int)GameEngine.center.X - gameReference.bossBar.Width / 2, 678, (int)((gameReference.bossBar.Width) * ((double)HitPoints / 200)), 24), new Rectangle(0, 0, gameReference.bossBar.Width, 24), ColorCycler.BluePulse);
 
             message = "BOSS";
-            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((GameEngine.center.X - gameReference.williamsFont.MeasureString(message).Length() / 2) + 2, 678 + 2), Color.Black);
-            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2(GameEngine.center.X - gameReference.williamsFont.MeasureString(message).Length() / 2, 678), ColorCycler.RGB);
+            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2) + 2, 678 + 2), Color.Black);
+            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2(GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2, 678), ColorCycler.RGB);
 
             //to prevent the crushinator from doing his evil quake at the player
             if (currentState == State.EXPLODING && GameEngine.currentGameState != GameEngine.GameState.GAME_PAUSED && GameEngine.currentGameState != GameEngine.GameState.EXIT_LEVEL_PROMPT)
             {
                 pos.X -= randX;
                 pos.Y -= randY;
+                randX = 0;
+                randY = 0;
             }
         }
     }

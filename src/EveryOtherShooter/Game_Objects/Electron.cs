@@ -28,6 +28,8 @@ namespace Every_Other_Shooter
             Immune = false;
             currentState = Enemy.State.CHASING;
             Type = "Electron";
+            // the trail starts where the electron does
+            for (int i = 0; i < previousPos.Length; i++) { previousPos[i] = this.pos; }
         }
 
 

@@ -93,6 +93,8 @@ namespace Every_Other_Shooter
         public override void Reset()
         {
             idleCounter = 0;
+            explodeCounter = 0;
+            explosionTimer = 0;
 
             vel = Vector2.Zero;
 
@@ -204,7 +206,7 @@ namespace Every_Other_Shooter
 
         public override void Update(GameTime gameTime)
         {
-            if ((currentState != State.IDLE) && (currentState != State.MATERIALIZING) && (currentState != State.EXPLODING))
+            if ((currentState != State.IDLE) && (currentState != State.MATERIALIZING) && (currentState != State.EXPLODING) && (currentState != State.SHOOTING))
             {
                 shotTimer += (float)gameTime.ElapsedGameTime.TotalSeconds;
                 if (shotTimer > 2)
@@ -329,6 +331,9 @@ namespace Every_Other_Shooter
                         //Particles exploding effects
                         else
                         {
+                            // undo a shake that no draw has undone yet
+                            pos.X -= randX; pos.Y -= randY;
+
                             randX = GameEngine.random.Next(-14, 43);
 
                             randY = GameEngine.random.Next(-14, 43);
@@ -434,16 +439,17 @@ namespace Every_Other_Shooter
 
 			message = "BOSS";
 			spriteBatch.DrawString(gameReference.williamsFont, message,
-									new Vector2(GameEngine.center.X - ((gameReference.williamsFont.MeasureString(message)).Length() / 2) + 2,
+									new Vector2(GameEngine.center.X - ((gameReference.williamsFont.MeasureString(message)).X / 2) + 2,
 									678 + 2), Color.Black);
 			spriteBatch.DrawString(gameReference.williamsFont, message,
-									new Vector2(GameEngine.center.X - ((gameReference.williamsFont.MeasureString(message)).Length() / 2),
+									new Vector2(GameEngine.center.X - ((gameReference.williamsFont.MeasureString(message)).X / 2),
 									678), ColorCycler.RGB);
 
             //update position for exploding state
             if (currentState == State.EXPLODING && GameEngine.currentGameState != GameEngine.GameState.GAME_PAUSED && GameEngine.currentGameState != GameEngine.GameState.EXIT_LEVEL_PROMPT)
             {
                 pos.X -= randX; pos.Y -= randY;
+                randX = 0; randY = 0;
             }
         }
     }

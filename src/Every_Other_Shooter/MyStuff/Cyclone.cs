@@ -81,8 +81,6 @@ namespace Every_Other_Shooter
 
         public override void Update(GameTime gameTime)
         {
-            timer += (float)gameTime.ElapsedGameTime.TotalSeconds;
-
             if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.EASY) { fireChance = 80; }
             else if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.NORMAL) { fireChance = 60; }
             else if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.HARD) { fireChance = 40; }

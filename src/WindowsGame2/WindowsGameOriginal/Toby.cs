@@ -158,6 +158,10 @@ namespace Every_Other_Shooter
                     {
                         int max = 8;
                         int min = -7;
+                        // undo a shake that no draw has undone yet
+                        pos.X -= randX;
+                        pos.Y -= randY;
+
                         randX = GameEngine.random.Next(min, max);
                         randY = GameEngine.random.Next(min, max);
                         pos.X += randX;
@@ -237,6 +241,8 @@ namespace Every_Other_Shooter
                 {
                     pos.X -= randX;
                     pos.Y -= randY;
+                    randX = 0;
+                    randY = 0;
                 }
             }
         }

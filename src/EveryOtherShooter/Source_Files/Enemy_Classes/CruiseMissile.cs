@@ -35,7 +35,10 @@ namespace Every_Other_Shooter
             currentState = State.CHASING;
 
             Type = "Cruise Missile";
-            
+
+            // the trail starts where the missile does
+            for (int i = 0; i < previousPos.Length; i++)
+                previousPos[i] = this.pos;
         }
 
         public override void Update(GameTime gameTime)

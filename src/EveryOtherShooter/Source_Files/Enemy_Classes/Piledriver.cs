@@ -130,6 +130,8 @@ namespace Every_Other_Shooter
             chaseCounter = 0;
             wanderCounter = 0;
             idleCounter = 0;
+            explodeCounter = 0;
+            explosionTimer = 0;
 
             vel = Vector2.Zero;
 
@@ -408,7 +410,7 @@ namespace Every_Other_Shooter
 
                         GlowShot bullet2 = new GlowShot(gameReference.lightningShot, gameReference.boltGlow, Color.Yellow, null,
                             null, new Rectangle(0, 0, 40, 44), pos + eyeSocket2Pos, new Vector2((float)(length * Math.Cos(shotAngle2)), (float)(length * Math.Sin(shotAngle2))), null, gameReference.level);
-                        Animation boltAnim2 = new Animation(gameReference.acidShot.Width, gameReference.acidShot.Height, 7, 0, 0);
+                        Animation boltAnim2 = new Animation(gameReference.lightningShot.Width, gameReference.lightningShot.Height, 7, 0, 0);
                         boltAnim2.FramesPerSecond = 20;
                         bullet2.Animations.Add(0, boltAnim2);
                         bullet2.CurrentAnimation = 0;
@@ -476,6 +478,10 @@ namespace Every_Other_Shooter
                         {
                             int min = -14;
                             int max = 43;
+
+                            // undo a shake that no draw has undone yet
+                            pos.X -= randX;
+                            pos.Y -= randY;
 
                             randX = GameEngine.random.Next(min, max);
                             randY = GameEngine.random.Next(min, max);
@@ -664,13 +670,15 @@ namespace Every_Other_Shooter
 
             message = "BOSS";
 
-            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((float)GameEngine.center.X - gameReference.williamsFont.MeasureString(message).Length() / 2 + 2, 680), Color.Black);
-            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((float)GameEngine.center.X - gameReference.williamsFont.MeasureString(message).Length() / 2, 680 - 2), ColorCycler.RGB);
+            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((float)GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2 + 2, 680), Color.Black);
+            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((float)GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2, 680 - 2), ColorCycler.RGB);
 
             if (currentState == State.EXPLODING && GameEngine.currentGameState != GameEngine.GameState.GAME_PAUSED && GameEngine.currentGameState != GameEngine.GameState.EXIT_LEVEL_PROMPT)
             {
                 pos.X -= randX;
                 pos.Y -= randY;
+                randX = 0;
+                randY = 0;
             }
         }
     }
