@@ -98,10 +98,10 @@ namespace Every_Other_Shooter
 
             message = "PRESS    TO PURCHASE";
             batch.DrawString(williamsFont, message, hudLocation + new Vector2(center.X - williamsFont.MeasureString(message).Length() / 2f, titleSafeArea.Y + 610), ColorCycler.BluePulse);
-            batch.Draw(buttonA, new Vector2(586, 611), Color.White);
+            batch.Draw(buttonA, hudLocation + new Vector2(586, titleSafeArea.Y + 611), Color.White);
             message = "PRESS    TO EXIT GAME";
             batch.DrawString(williamsFont, message, hudLocation + new Vector2(center.X - williamsFont.MeasureString(message).Length() / 2f, titleSafeArea.Y + 640), ColorCycler.BluePulse);
-            batch.Draw(buttonB, new Vector2(586, 641), Color.White);
+            batch.Draw(buttonB, hudLocation + new Vector2(586, titleSafeArea.Y + 641), Color.White);
             batch.Draw(seizureCat, new Vector2(980, 180), ColorCycler.WilliamsUltra);
             batch.End();
         }
@@ -166,7 +166,7 @@ namespace Every_Other_Shooter
             if (timeElapsed > 3000)
             {
                 message = "TOTAL KEYS COLLECTED";
-                batch.DrawString(williamsFont, message, new Vector2(80 + 300, titleSafeArea.Y + 270), ColorCycler.RGB);
+                batch.DrawString(williamsFont, message, hudLocation + new Vector2(80 + 300, titleSafeArea.Y + 270), ColorCycler.RGB);
                 if (!keysTextSoundPlayed)
                 {
                     soundBank.PlayCue("TallyText");

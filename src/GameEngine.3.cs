@@ -114,7 +114,7 @@ namespace Every_Other_Shooter
              batch.DrawString(williamsFont, message, hudLocation + new Vector2(584, titleSafeArea.Y + 610), ColorCycler.WilliamsUltra);
              message = "PRESS    FOR OPTIONS";
              batch.DrawString(williamsFont, message, hudLocation + new Vector2(center.X - williamsFont.MeasureString(message).Length() / 2, titleSafeArea.Y + 640), ColorCycler.BluePulse);
-             batch.Draw(buttonA, new Vector2(588, 641), Color.White);   
+             batch.Draw(buttonA, hudLocation + new Vector2(588, titleSafeArea.Y + 641), Color.White);   
          }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace Every_Other_Shooter
                      if (timeElapsed > 500 || keysDone)
                      {
                          message = "KEYS COLLECTED";
-                         batch.DrawString(williamsFont, message, new Vector2(380, titleSafeArea.Y + 265), ColorCycler.RGB);
+                         batch.DrawString(williamsFont, message, hudLocation + new Vector2(380, titleSafeArea.Y + 265), ColorCycler.RGB);
 
                          if (!keysTextSoundPlayed)
                          {

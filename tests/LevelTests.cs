@@ -260,20 +260,18 @@ namespace EveryOtherShooter.Tests
             Assert.True(run.Game.playerScore >= 100 * kills);
             Assert.True(fieldCleared || (waveOutAt >= 9.9f && waveOutAt <= 10.2f), "wave out at " + waveOutAt);
 
-            // a key and a group of crystals, collected (holding fire, so the level goes on)
-            for (int f = 0; !level.pickups.Exists(p => ((Pickup)p).pickupType == Pickup.PickupType.KEY); f++)
-            {
-                PlaceNear(run, "CreateKey");
-                yield return f < 600;
-            }
-            for (int f = 0; !(bool)typeof(Level).GetField("deployingCrystals", Private).GetValue(level); f++)
-            {
-                typeof(Level).GetMethod("CreateCrystalGrouping", Private).Invoke(level, null);
-                yield return f < 600;
-            }
+            // a key and a group of crystals, collected (holding fire, so the level goes on); each is made again
+            // while it is missing, as crystals lying on the field hold a new group back and a life lost lets both time out
             int keys = level.keysCollected;
             holdFire = true;
-            foreach (bool b in PlayUntil(run, () => level.keysCollected > keys && level.crystalsCollected > 0, 900)) yield return b;
+            foreach (bool b in PlayUntil(run, () =>
+            {
+                if (level.keysCollected == keys && !level.pickups.Exists(p => ((Pickup)p).pickupType == Pickup.PickupType.KEY))
+                    PlaceNear(run, "CreateKey");
+                if (level.crystalsCollected == 0)
+                    typeof(Level).GetMethod("CreateCrystalGrouping", Private).Invoke(level, null);
+                return level.keysCollected > keys && level.crystalsCollected > 0;
+            }, 1800)) yield return b;
             holdFire = false;
             Assert.Equal(level.keysCollected, run.Game.gameStats.totalKeys);
             Assert.Equal(level.crystalsCollected, run.Game.gameStats.totalCrystals);

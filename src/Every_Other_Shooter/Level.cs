@@ -1324,7 +1324,7 @@ namespace Every_Other_Shooter
             }
             else
             {
-                if (GameEngine.random.Next(6) == 3 && spawnedSmartBombs <= maxSmartBombs) // create bomb at random frequency
+                if (GameEngine.random.Next(6) == 3 && spawnedSmartBombs < maxSmartBombs) // create bomb at random frequency
                 {
                     // allow only one on the level
                     if (!pickups.Contains(megaBomb))
@@ -1369,7 +1369,7 @@ namespace Every_Other_Shooter
             }
             else
             {
-                if (GameEngine.random.Next(6) == 3 && spawnedSlowDowns <= maxSlowDowns) // create slow down at random frequency
+                if (GameEngine.random.Next(6) == 3 && spawnedSlowDowns < maxSlowDowns) // create slow down at random frequency
                 {
                     // allow only one on the level
                     if (!pickups.Contains(slowTime))
@@ -1428,6 +1428,8 @@ namespace Every_Other_Shooter
         {
             player.Dispose();
             content.Unload();
+            currentSceneRenderTarget.Dispose();
+            previousSceneRenderTarget.Dispose();
         }
 
         /// <summary>

@@ -262,7 +262,7 @@ namespace Every_Other_Shooter
 			batch.DrawString(williamsLargeFont, message,
 				hudLocation + new Vector2(center.X - williamsLargeFont.MeasureString(message).Length() / 2, titleSafeArea.Y + 190),
 				ColorCycler.WilliamsUltra);
-			if (playerScore > highScoreData.Score[0])
+			if (gameStats.totalTime > survivalTimeData.Time[0])
 			{
 				message = "YOU ARE THE ULTIMATE SURVIVOR!";
 			}

@@ -269,11 +269,11 @@ namespace Every_Other_Shooter
 
                 message = "PRESS    TO CONFIRM";
                 batch.DrawString(williamsFont, message, hudLocation + new Vector2(center.X - williamsFont.MeasureString(message).Length() / 2, titleSafeArea.Y + 610), ColorCycler.BluePulse);
-                batch.Draw(buttonA, new Vector2(597, 611), Color.White);
+                batch.Draw(buttonA, hudLocation + new Vector2(597, titleSafeArea.Y + 611), Color.White);
 
                 message = "PRESS    TO GO BACK";
                 batch.DrawString(williamsFont, message, hudLocation + new Vector2(center.X - williamsFont.MeasureString(message).Length() / 2, titleSafeArea.Y + 640), ColorCycler.BluePulse);
-                batch.Draw(buttonB, new Vector2(597, 641), Color.White);
+                batch.Draw(buttonB, hudLocation + new Vector2(597, titleSafeArea.Y + 641), Color.White);
                 
                 
             

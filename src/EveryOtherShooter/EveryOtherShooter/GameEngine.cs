@@ -105,7 +105,7 @@ namespace Every_Other_Shooter
             else
             {
                 batch.Draw(circuitBackdrop, new Rectangle(0, 0, BackBufferWidth, BackBufferHeight), Color.White);
-                this.ApplySineWave(this.configTitle, batch, (int)center.X - this.creditsTitle.Width / 2, 85, false, "VERTICAL", ColorCycler.RGB, 6);
+                this.ApplySineWave(this.configTitle, batch, (int)center.X - this.configTitle.Width / 2, 85, false, "VERTICAL", ColorCycler.RGB, 6);
                
                 message = "DIFFICULTY LEVEL";
                 if (highlightedItem == 0)
@@ -184,19 +184,19 @@ namespace Every_Other_Shooter
                     message = "PRESS    TO CHANGE";
                     batch.DrawString(williamsFont, message, hudLocation +                     
                         new Vector2(center.X - williamsFont.MeasureString(message).Length() / 2, titleSafeArea.Y + 610), ColorCycler.BluePulse);
-                    batch.Draw(buttonA, new Vector2(601, 611), Color.White);
+                    batch.Draw(buttonA, hudLocation + new Vector2(601, titleSafeArea.Y + 611), Color.White);
                 }
                 else
                 {
                     message = "PRESS    TO CONFIRM";
                     batch.DrawString(williamsFont, message, hudLocation +                     
                         new Vector2(center.X - williamsFont.MeasureString(message).Length() / 2, titleSafeArea.Y + 610), ColorCycler.BluePulse);
-                    batch.Draw(buttonA, new Vector2(597, 611), Color.White);
+                    batch.Draw(buttonA, hudLocation + new Vector2(597, titleSafeArea.Y + 611), Color.White);
                 }
                 message = "PRESS    TO GO BACK";
                 batch.DrawString(williamsFont, message, hudLocation +                 
                     new Vector2(center.X - williamsFont.MeasureString(message).Length() / 2, titleSafeArea.Y + 640),  ColorCycler.BluePulse);
-                batch.Draw(buttonB, new Vector2(597, 641), Color.White);
+                batch.Draw(buttonB, hudLocation + new Vector2(597, titleSafeArea.Y + 641), Color.White);
             }
             batch.End();
         }

@@ -97,7 +97,7 @@ namespace Every_Other_Shooter
                         this.vel = dir * 20;
                         if ((int)this.pos.Y <= (int)targetVector.Y)
                         {
-                            if ((int)this.pos.X <= (int)targetVector.X || (int)this.pos.X >= (int)targetVector.X)
+                            if ((int)this.pos.X <= (int)targetVector.X + 20 && (int)this.pos.X >= (int)targetVector.X - 20)
                             {
                                 this.vel = Vector2.Zero;
                                 this.markedForDeletion = true;

@@ -123,8 +123,6 @@ namespace Every_Other_Shooter
             {
 
 
-                attractTimer -= gameTime.ElapsedGameTime.TotalSeconds;
-
                 if (attractTimer <= 0)
                 {
                     SaveHighScore();
@@ -251,7 +249,6 @@ namespace Every_Other_Shooter
 
             else
             {
-                attractTimer -= gameTime.ElapsedGameTime.TotalSeconds;
                 if (attractTimer <= 0)
                 {
                     SaveSurvivalTime();

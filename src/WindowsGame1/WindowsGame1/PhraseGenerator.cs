@@ -211,7 +211,8 @@ namespace Every_Other_Shooter
                 case 1: // The <Adj?> <N> will <Act?>
                     {
                         eSpeak.Enqueue("the");
-                        
+                        eSpeak.Enqueue("pause");
+
                         if (PhraseGenerator.Perchance(50))
                         {
                             if (PhraseGenerator.Perchance(25))
@@ -233,6 +234,7 @@ namespace Every_Other_Shooter
                 case 2: // The <Adj?> <N> will <Act> the <Adj?> <N>
                     {
                         eSpeak.Enqueue("the");
+                        eSpeak.Enqueue("pause");
 
                         if (PhraseGenerator.Perchance(50))
                         {

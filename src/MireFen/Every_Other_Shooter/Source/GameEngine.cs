@@ -464,7 +464,6 @@ namespace Every_Other_Shooter
             if (orientation == "HORIZONTAL")
             {
                 int x = sine_table[index];
-                int lastx = 0;
                 int maxWidth = sourceImage.Width;
                 int maxHeight = 1;
 
@@ -472,12 +471,10 @@ namespace Every_Other_Shooter
                 {
                     batch.Draw(sourceImage, new Rectangle(
                         startX + x,
-                        startY + lastx,
+                        startY + y,
                         maxWidth, maxHeight),
                                new Rectangle(0, y, maxWidth, maxHeight),
                                color);
-
-                    lastx = y;
 
                     index += 2;
                     index &= 511;
@@ -497,7 +494,6 @@ namespace Every_Other_Shooter
 
             else if (orientation == "VERTICAL")
             {
-                int lasty = 0;
                 int y = sine_table[index];
                 int maxWidth = 1;
                 int maxHeight = sourceImage.Height;
@@ -505,13 +501,11 @@ namespace Every_Other_Shooter
                 for (int x = 0; x < sourceImage.Width; x++)
                 {
                     batch.Draw(sourceImage, new Rectangle(
-                        startX + lasty,
+                        startX + x,
                         startY + y,
                         maxWidth, maxHeight),
                                new Rectangle(x, 0, maxWidth, maxHeight),
                                color);
-
-                    lasty = x;
 
                     index += 2;
                     index &= 511;
@@ -581,8 +575,7 @@ namespace Every_Other_Shooter
             else if (currentGameState == GameState.GAME_RUNNING)
             {
                 soundBank.PlayCue("Click");
-                currentGameState = GameState.EXIT_LEVEL_PROMPT;
-                SetGameState(GameState.LEVEL_SELECT);
+                SetGameState(GameState.EXIT_LEVEL_PROMPT);
             }
         }
                 
@@ -903,8 +896,6 @@ namespace Every_Other_Shooter
 
         private void UpdateStorageDeviceSelectScreen(GameTime gameTime)
         {
-            base.Update(gameTime);
-
             if (gameDataLoaded == false &&
                 Guide.IsVisible == false)
             {
