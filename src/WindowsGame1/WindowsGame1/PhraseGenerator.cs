@@ -189,7 +189,10 @@ namespace Every_Other_Shooter
                         if (PhraseGenerator.Perchance(50)) 
                         {
                             if(PhraseGenerator.Perchance(25))
+                            {
                                 eSpeak.Enqueue("very");
+                                eSpeak.Enqueue("pause");
+                            }
 
                             eSpeak.Enqueue(WordLists.Adjective);
                             eSpeak.Enqueue("pause");
@@ -201,7 +204,10 @@ namespace Every_Other_Shooter
                         eSpeak.Enqueue("pause");
 
                         if (PhraseGenerator.Perchance(25))
+                        {
                             eSpeak.Enqueue("very");
+                            eSpeak.Enqueue("pause");
+                        }
 
                         eSpeak.Enqueue(WordLists.Adjective);
                         eSpeak.Enqueue("pause");
@@ -216,7 +222,10 @@ namespace Every_Other_Shooter
                         if (PhraseGenerator.Perchance(50))
                         {
                             if (PhraseGenerator.Perchance(25))
+                            {
                                 eSpeak.Enqueue("very");
+                                eSpeak.Enqueue("pause");
+                            }
 
                             eSpeak.Enqueue(WordLists.Adjective);
                             eSpeak.Enqueue("pause");
@@ -239,7 +248,10 @@ namespace Every_Other_Shooter
                         if (PhraseGenerator.Perchance(50))
                         {
                             if (PhraseGenerator.Perchance(25))
+                            {
                                 eSpeak.Enqueue("very");
+                                eSpeak.Enqueue("pause");
+                            }
 
                             eSpeak.Enqueue(WordLists.Adjective);
                             eSpeak.Enqueue("pause");
@@ -257,7 +269,10 @@ namespace Every_Other_Shooter
                         if (PhraseGenerator.Perchance(50))
                         {
                             if (PhraseGenerator.Perchance(25))
+                            {
                                 eSpeak.Enqueue("very");
+                                eSpeak.Enqueue("pause");
+                            }
 
                             eSpeak.Enqueue(WordLists.Adjective);
                             eSpeak.Enqueue("pause");
@@ -278,7 +293,10 @@ namespace Every_Other_Shooter
                         eSpeak.Enqueue("pause");
 
                         if (PhraseGenerator.Perchance(25))
+                        {
                             eSpeak.Enqueue("very");
+                            eSpeak.Enqueue("pause");
+                        }
 
                         eSpeak.Enqueue(WordLists.Adjective);
                         eSpeak.Enqueue("pause");
