@@ -89,7 +89,7 @@ namespace Every_Other_Shooter
             }
             set
             {
-                frameLength = 1.0f / (float)value;
+                frameLength = 1.0f / value;
             }
         }
 

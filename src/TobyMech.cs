@@ -92,7 +92,7 @@ namespace Every_Other_Shooter
                 bulletCount = 48;
             }
 
-            interval = 2 * (float)Math.PI / bulletCount;
+            interval = (float)fullCircle / bulletCount;
             length = 350;
 
             timers.Create(5, true, timer => { Speak(); });
@@ -499,7 +499,7 @@ namespace Every_Other_Shooter
                             shockWaveAnim.CurrentAnimation = 0;
 
                             gameReference.level.explosions.Add(shockWaveAnim);
-                            boomAngle += (float)(fullCircle / (double)numBoom);
+                            boomAngle += (float)(fullCircle / numBoom);
                         }
 
                         markedForDeletion = true;
@@ -550,7 +550,7 @@ namespace Every_Other_Shooter
                                     shockWaveAnim.CurrentAnimation = 0;
 
                                     gameReference.level.explosions.Add(shockWaveAnim);
-                                    boomAngle += (float)(fullCircle / (double)numBoom);
+                                    boomAngle += (float)(fullCircle / numBoom);
                                 }
 
                                 GameEngine.soundBank.PlayCue("destroyed");
@@ -644,7 +644,7 @@ namespace Every_Other_Shooter
             {
                 spriteBatch.Draw(gameReference.bossBar,
                                  new Rectangle((int)GameEngine.center.X - gameReference.bossBar.Width / 2, 678,
-                                              (int)(gameReference.bossBar.Width * (double)((double)HitPoints / 200.0d)), 24),
+                                              (int)(gameReference.bossBar.Width * ((double)HitPoints / 200.0d)), 24),
                                               new Rectangle(0, 0, gameReference.bossBar.Width, 24),
                                               ColorCycler.RedPulse);
             }
@@ -652,7 +652,7 @@ namespace Every_Other_Shooter
             {
                 spriteBatch.Draw(gameReference.bossBar,
                                  new Rectangle((int)GameEngine.center.X - gameReference.bossBar.Width / 2, 678,
-                                              (int)(gameReference.bossBar.Width * (double)((double)HitPoints / 200.0d)), 24),
+                                              (int)(gameReference.bossBar.Width * ((double)HitPoints / 200.0d)), 24),
                                               new Rectangle(0, 0, gameReference.bossBar.Width, 24),
                                               ColorCycler.BluePulse);
             }

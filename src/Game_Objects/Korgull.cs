@@ -80,7 +80,7 @@ namespace Every_Other_Shooter
                 bulletCount = 32;
                 shrapnelCount = 48;
             }
-            interval = (float)(2.0 * Math.PI) / bulletCount;
+            interval = (float)fullCircle / bulletCount;
 
             Type = "Korgull";
             currentState = Enemy.State.IDLE;
@@ -193,7 +193,7 @@ namespace Every_Other_Shooter
             {
                 if (GameEngine.gameSettingsData.GameDifficulty == GameEngine.Difficulty.EASY)
                 {
-                    Vector2 randOffset = new Vector2((float)GameEngine.random.Next(20, 40), (float)GameEngine.random.Next(20, 40));
+                    Vector2 randOffset = new Vector2(GameEngine.random.Next(20, 40), GameEngine.random.Next(20, 40));
                     podVel = (Target + randOffset) - pos;
                     podVel.Normalize();
 

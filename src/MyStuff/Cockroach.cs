@@ -117,7 +117,7 @@ namespace Every_Other_Shooter
                      // away from its safe middle area.
                      float distanceFromCenter = Vector2.Distance(GameEngine.center, 
                          pos);
-                     float maxDistance = (float)Math.Min(GameEngine.center.Y,
+                     float maxDistance = Math.Min(GameEngine.center.Y,
                          GameEngine.center.X);
                      float percent = distanceFromCenter /
                          maxDistance;

@@ -60,7 +60,7 @@ namespace Every_Other_Shooter
 
         public void Update(float elapsed)
         {
-            position += velocity * (float)elapsed;
+            position += velocity * elapsed;
 
             age += elapsed * 3;
 

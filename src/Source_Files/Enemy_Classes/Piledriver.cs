@@ -102,7 +102,7 @@ namespace Every_Other_Shooter
                 homingMaxSpeed = 8;
             }
 
-            interval = (float)(2 * Math.PI / bulletCount);
+            interval = (float)(fullCircle / bulletCount);
 
             eyeSocket1Pos = new Vector2(-68, -32);
             eyeSocket2Pos = new Vector2(68, -32);
@@ -670,8 +670,8 @@ namespace Every_Other_Shooter
 
             message = "BOSS";
 
-            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((float)GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2 + 2, 680), Color.Black);
-            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2((float)GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2, 680 - 2), ColorCycler.RGB);
+            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2(GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2 + 2, 680), Color.Black);
+            spriteBatch.DrawString(gameReference.williamsFont, message, new Vector2(GameEngine.center.X - gameReference.williamsFont.MeasureString(message).X / 2, 680 - 2), ColorCycler.RGB);
 
             if (currentState == State.EXPLODING && GameEngine.currentGameState != GameEngine.GameState.GAME_PAUSED && GameEngine.currentGameState != GameEngine.GameState.EXIT_LEVEL_PROMPT)
             {
