@@ -139,11 +139,11 @@ namespace Every_Other_Shooter
         }
         private void ShockWaves(int shockWaves)
         {
-            float x = (float)(GameEngine.random.NextDouble() * fullCircle);
+            float shockWaveAngle = (float)(GameEngine.random.NextDouble() * fullCircle);
 
             for (int i = 0; i < shockWaves; ++i)
             {
-                Matrix rotation = Matrix.CreateRotationZ(x);
+                Matrix rotation = Matrix.CreateRotationZ(shockWaveAngle);
 
                 Vector2 direction = Vector2.Transform(Vector2.UnitY, rotation);
                 Vector2 velocity = direction * 3.0f;
@@ -164,7 +164,7 @@ namespace Every_Other_Shooter
                 explosion.CurrentAnimation = 0;
                 gameReference.level.explosions.Add(explosion);
 
-                x += (float)(fullCircle / shockWaves);
+                shockWaveAngle += (float)(fullCircle / shockWaves);
             }
         }
 

@@ -338,11 +338,11 @@ namespace Every_Other_Shooter
                             GameEngine.soundBank.PlayCue("BossExplosion");
 
                             int shockWaves = 8;
-                            float x = (float)(GameEngine.random.NextDouble() * fullCircle);
+                            float shockWaveAngle = (float)(GameEngine.random.NextDouble() * fullCircle);
 
                             for (int i = 0; i < shockWaves; ++i)
                             {
-                                Matrix rotation = Matrix.CreateRotationZ(x);
+                                Matrix rotation = Matrix.CreateRotationZ(shockWaveAngle);
 
                                 Vector2 direction = Vector2.Transform(Vector2.UnitY, rotation);
                                 Vector2 velocity = direction * 3.0f;
@@ -363,7 +363,7 @@ namespace Every_Other_Shooter
                                 explosion.CurrentAnimation = 0;
                                 gameReference.level.explosions.Add(explosion);
 
-                                x += (float)(fullCircle / shockWaves);
+                                shockWaveAngle += (float)(fullCircle / shockWaves);
                             }
                             this.markedForDeletion = true;
                         }
@@ -386,13 +386,13 @@ namespace Every_Other_Shooter
                             if ((int)explodeCounter % 2 == 0)
                             {
                                 int shockWaves = 4;
-                                float x = (float)(GameEngine.random.NextDouble() * fullCircle);
+                                float shockWaveAngle = (float)(GameEngine.random.NextDouble() * fullCircle);
 
                                 if (explosionTimer > 50.0f)
                                 {
                                     for (int i = 0; i < shockWaves; ++i)
                                     {
-                                        Matrix rotation = Matrix.CreateRotationZ(x);
+                                        Matrix rotation = Matrix.CreateRotationZ(shockWaveAngle);
 
                                         Vector2 direction = Vector2.Transform(Vector2.UnitY, rotation);
                                         Vector2 velocity = direction * 3.0f;
@@ -413,7 +413,7 @@ namespace Every_Other_Shooter
                                         explosion.CurrentAnimation = 0;
                                         gameReference.level.explosions.Add(explosion);
 
-                                        x += (float)(fullCircle / shockWaves);
+                                        shockWaveAngle += (float)(fullCircle / shockWaves);
                                     }
                                     GameEngine.soundBank.PlayCue("BossExplosion");
                                     gameReference.level.screenQuakeTimer = 30;

@@ -87,11 +87,11 @@ namespace Every_Other_Shooter
 
             if (GameEngine.random.Next(fireChance) == 1 && currentState != State.MATERIALIZING && currentState != State.IDLE) 
             {
-                CruiseMissile crusieMissile = new CruiseMissile(
+                CruiseMissile cruiseMissile = new CruiseMissile(
                 gameReference.square, new Rectangle(0, 0, 8, 8), new Vector2(4f, 4f), new Vector2(pos.X, pos.Y), null, null,
                 null, null, 1f, null, SpriteEffects.None, null, 1, gameReference.level);
 
-                gameReference.level.enemies.Add(crusieMissile);
+                gameReference.level.enemies.Add(cruiseMissile);
                 
                 GameEngine.soundBank.PlayCue("MissileLaunch");
             }

@@ -445,13 +445,13 @@ namespace Every_Other_Shooter
 
                             GameEngine.soundBank.PlayCue("BossExplosion");
 
-                            int numOfShockWaves32 = 8;
+                            int numOfShockWaves = 8;
 
-                            double initialShockWaveAngle32 = GameEngine.random.NextDouble() * fullCircle;
+                            double initialShockWaveAngle = GameEngine.random.NextDouble() * fullCircle;
 
-                            for (int i = 0; i < numOfShockWaves32; i++)
+                            for (int i = 0; i < numOfShockWaves; i++)
                             {
-                                Matrix shockWaveRotation = Matrix.CreateRotationZ((float)initialShockWaveAngle32);
+                                Matrix shockWaveRotation = Matrix.CreateRotationZ((float)initialShockWaveAngle);
                                 Vector2 shockWaveDirection = Vector2.Transform(Vector2.UnitY, shockWaveRotation);
                                 Vector2 impulse = shockWaveDirection * 3;
                                 impulse += vel * .5f;
@@ -469,7 +469,7 @@ namespace Every_Other_Shooter
 
                                 gameReference.level.explosions.Add(shockWave);
 
-                                initialShockWaveAngle32 += fullCircle / numOfShockWaves32;
+                                initialShockWaveAngle += fullCircle / numOfShockWaves;
                             }   
                             
                             markedForDeletion = true;
@@ -490,15 +490,15 @@ namespace Every_Other_Shooter
 
                             if ((int)explodeCounter % 2 == 0)
                             {
-                                int numOfShockWaves16 = 4;
+                                int numOfShockWaves = 4;
 
-                                double initialShockWaveAngle16 = GameEngine.random.NextDouble() * fullCircle;
+                                double initialShockWaveAngle = GameEngine.random.NextDouble() * fullCircle;
 
                                 if (explosionTimer > 50)
                                 {
-                                    for (int i = 0; i < numOfShockWaves16; i++)
+                                    for (int i = 0; i < numOfShockWaves; i++)
                                     {
-                                        Matrix shockWaveRotation = Matrix.CreateRotationZ((float)initialShockWaveAngle16);
+                                        Matrix shockWaveRotation = Matrix.CreateRotationZ((float)initialShockWaveAngle);
                                         Vector2 shockWaveDirection = Vector2.Transform(Vector2.UnitY, shockWaveRotation);
                                         Vector2 impulse = shockWaveDirection * 3;
                                         impulse += vel * .5f;
@@ -519,7 +519,7 @@ namespace Every_Other_Shooter
 
                                         gameReference.level.explosions.Add(shockWave);
 
-                                        initialShockWaveAngle16 += fullCircle / numOfShockWaves16;
+                                        initialShockWaveAngle += fullCircle / numOfShockWaves;
 
                                     }
 
