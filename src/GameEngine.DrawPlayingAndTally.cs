@@ -278,9 +278,9 @@ namespace Every_Other_Shooter
 
                          if (levelData[level.LevelNumber - 1].TimeLimit >= TargetFrameRate)
                          {
-                             int limitMinutes = (int)(levelData[level.LevelNumber - 1].TimeLimit / TargetFrameRate);
+                             int limitMinutes = levelData[level.LevelNumber - 1].TimeLimit / TargetFrameRate;
                              string minutes = limitMinutes.ToString();
-                             int limitSeconds = (int)(levelData[level.LevelNumber - 1].TimeLimit % TargetFrameRate);
+                             int limitSeconds = levelData[level.LevelNumber - 1].TimeLimit % TargetFrameRate;
                              string seconds = limitSeconds.ToString();
 
                              timeLimitString = minutes.PadLeft(2, '0') + ":" + seconds.PadLeft(2, '0');
@@ -294,9 +294,9 @@ namespace Every_Other_Shooter
                          //timeElapsed always used to control onscreen tick timings
                          if (timeCounter >= TargetFrameRate)
                          {
-                             int counterMinutes = (int)(timeCounter / TargetFrameRate);
+                             int counterMinutes = timeCounter / TargetFrameRate;
                              string minutes = counterMinutes.ToString();
-                             int counterSeconds = (int)(timeCounter % TargetFrameRate);
+                             int counterSeconds = timeCounter % TargetFrameRate;
                              string seconds = counterSeconds.ToString();
 
                              timeCounterString = minutes.PadLeft(2, '0') + ":" + seconds.PadLeft(2, '0');

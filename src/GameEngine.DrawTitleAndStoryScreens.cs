@@ -639,12 +639,12 @@ namespace Every_Other_Shooter
                 }
                 batch.DrawString(williamsLargeFont, message, hudLocation + new Vector2(center.X - williamsLargeFont.MeasureString(message).Length() / 2f, 420), ColorCycler.BluePulse);
 
-                spriteBatch.Draw(arenaBorder, new Vector2(center.X - arenaBorder.Width / 2, 720 + center.Y - arenaBorder.Height / 2), ColorCycler.WilliamsStandard[1]);
-                spriteBatch.Draw(arenaBorder2, new Vector2(center.X - arenaBorder2.Width / 2, 720 + center.Y - arenaBorder2.Height / 2), ColorCycler.WilliamsStandard[2]);
-                spriteBatch.Draw(arenaBorder3, new Vector2(center.X - arenaBorder3.Width / 2, 720 + center.Y - arenaBorder3.Height / 2), ColorCycler.WilliamsStandard[3]);
-                spriteBatch.Draw(arenaBorder4, new Vector2(center.X - arenaBorder4.Width / 2, 720 + center.Y - arenaBorder4.Height / 2), ColorCycler.WilliamsStandard[4]);
-                spriteBatch.Draw(arenaBorder5, new Vector2(center.X - arenaBorder5.Width / 2, 720 + center.Y - arenaBorder5.Height / 2), ColorCycler.WilliamsStandard[5]);
-                spriteBatch.Draw(arenaBorder6, new Vector2(center.X - arenaBorder6.Width / 2, 720 + center.Y - arenaBorder6.Height / 2), ColorCycler.WilliamsStandard[6]);
+                spriteBatch.Draw(arenaBorder, new Vector2(center.X - arenaBorder.Width / 2, BackBufferHeight + center.Y - arenaBorder.Height / 2), ColorCycler.WilliamsStandard[1]);
+                spriteBatch.Draw(arenaBorder2, new Vector2(center.X - arenaBorder2.Width / 2, BackBufferHeight + center.Y - arenaBorder2.Height / 2), ColorCycler.WilliamsStandard[2]);
+                spriteBatch.Draw(arenaBorder3, new Vector2(center.X - arenaBorder3.Width / 2, BackBufferHeight + center.Y - arenaBorder3.Height / 2), ColorCycler.WilliamsStandard[3]);
+                spriteBatch.Draw(arenaBorder4, new Vector2(center.X - arenaBorder4.Width / 2, BackBufferHeight + center.Y - arenaBorder4.Height / 2), ColorCycler.WilliamsStandard[4]);
+                spriteBatch.Draw(arenaBorder5, new Vector2(center.X - arenaBorder5.Width / 2, BackBufferHeight + center.Y - arenaBorder5.Height / 2), ColorCycler.WilliamsStandard[5]);
+                spriteBatch.Draw(arenaBorder6, new Vector2(center.X - arenaBorder6.Width / 2, BackBufferHeight + center.Y - arenaBorder6.Height / 2), ColorCycler.WilliamsStandard[6]);
 
                 message = "LEVEL " + levelNumber.ToString() + " COMPLETED";
                 spriteBatch.DrawString(williamsLargeFont,

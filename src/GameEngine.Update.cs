@@ -934,14 +934,14 @@ namespace Every_Other_Shooter
             {
                 if (VerifyGameData() == false)
                 {
-                    sfxCategory.SetVolume(gameSettingsData.GameSoundVolume / (float)(10));
+                    sfxCategory.SetVolume(gameSettingsData.GameSoundVolume / 10f);
                     LoadLevelData();
                     SetGameState(GameState.STORAGE_DEVICE_ERROR);
                 }
 
                 else
                 {
-                    sfxCategory.SetVolume(gameSettingsData.GameSoundVolume / (float)(10));
+                    sfxCategory.SetVolume(gameSettingsData.GameSoundVolume / 10f);
                     LoadLevelData();
                     attractTimer = 15.0f;
                     SetGameState(GameState.TITLE_SCREEN);
@@ -996,7 +996,7 @@ namespace Every_Other_Shooter
                 // a save that could not be read skipped the self test, which loads the levels
                 if (levelData.Count == 0)
                 {
-                    sfxCategory.SetVolume(gameSettingsData.GameSoundVolume / (float)(10));
+                    sfxCategory.SetVolume(gameSettingsData.GameSoundVolume / 10f);
                     LoadLevelData();
                 }
 

@@ -72,7 +72,7 @@ namespace Every_Other_Shooter
         int[] playerInitialsIndex = { 1, 1, 1 };
         int charCounter = 1;
         public double attractTimer = 5;
-        int scrollPositionY = 720;
+        int scrollPositionY = BackBufferHeight;
         float boxSizeFactor = 1f;
         int highlightedItem = 0;
 

@@ -200,8 +200,8 @@ namespace Every_Other_Shooter
             {
                 // create a vector from new random number
                 position = new Vector2(
-                    (float)MathHelper.Lerp(left, right, (float)GameEngine.random.NextDouble()),
-                    (float)MathHelper.Lerp(top, bottom, (float)GameEngine.random.NextDouble()));
+                    MathHelper.Lerp(left, right, (float)GameEngine.random.NextDouble()),
+                    MathHelper.Lerp(top, bottom, (float)GameEngine.random.NextDouble()));
 
                 // update the spawn zone rectangle
                 spawnZone.X = (int)position.X - spriteWidth / 2;
@@ -2731,7 +2731,7 @@ namespace Every_Other_Shooter
             {
                 // display survival time total
                 // transform total time to hours, minutes, and seconds
-                TimeSpan t = TimeSpan.FromSeconds((double)gameEngine.gameStats.totalTime);
+                TimeSpan t = TimeSpan.FromSeconds(gameEngine.gameStats.totalTime);
                 message = string.Format("{0:D2}:{1:D2}:{2:D2}",
                 t.Hours,
                 t.Minutes,

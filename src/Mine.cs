@@ -79,7 +79,7 @@ namespace Every_Other_Shooter
             }
             else
             {
-                this.HitPoints = new int?(4);
+                this.HitPoints = 4;
             }
             this.BaseHitPoints = this.HitPoints;
             this.hitMaskImage = hitMask;

@@ -48,7 +48,7 @@ namespace Every_Other_Shooter
                 Color? colour, SpriteEffects? spriteFlip, float? collisionRadius, Level level)
             : base(texture, frameRect, pivot, pos, vel, scale, rot, rotVel, depth, colour, spriteFlip, collisionRadius)
         {
-            this.materializer = new ChunkEmitter(ChunkEmitter.ChunkEffect.EXPLODE_UNIFORM, new Rectangle(71, 55, 1139, 610), this.texture, this.frameRect, this.pos, 0.45f, 4, false, false, true, true, false);
+            this.materializer = new ChunkEmitter(ChunkEmitter.ChunkEffect.EXPLODE_UNIFORM, GameEngine.gameBounds, this.texture, this.frameRect, this.pos, 0.45f, 4, false, false, true, true, false);
             this.levelReference = level;
         }
 

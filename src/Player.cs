@@ -236,12 +236,12 @@ namespace Every_Other_Shooter
             // animations we'll use to make the player look pretty when he moves ... and lots of other stuff
             playerScanning = new Animation(252, 42, 6, 0, 0);
             playerScanning.FramesPerSecond = 15;
-            this.Animations.Add((uint)0, playerScanning);
-            this.CurrentAnimation = (uint)0;
+            this.Animations.Add(0, playerScanning);
+            this.CurrentAnimation = 0;
 
             shieldGlowing = new Animation(2184, 78, 28, 0, 0);
             shieldGlowing.FramesPerSecond = 60;
-            this.playerShield.Animations.Add((uint)0, shieldGlowing);
+            this.playerShield.Animations.Add(0, shieldGlowing);
 
             // position the player at the center of the screen (plus some arbitrary offset for
             // visibility)
@@ -560,8 +560,8 @@ namespace Every_Other_Shooter
                                     3, 0, 0);
 
                 // adjust the bullet's visual appearance
-                bullet.Animations.Add((uint)0, shotAnim);
-                bullet.CurrentAnimation = (uint)0;
+                bullet.Animations.Add(0, shotAnim);
+                bullet.CurrentAnimation = 0;
                 shotAnim.FramesPerSecond = 15;
 
                 // increment the game stats for the player class
