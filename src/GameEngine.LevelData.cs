@@ -420,18 +420,18 @@ namespace Every_Other_Shooter
 
 
             //level 28
-            LevelStructure level31 = new LevelStructure();
-            level31.LevelNumber = 28;
-            level31.LevelName = @"TEMPLE OF OSTX";
+            LevelStructure level28 = new LevelStructure();
+            level28.LevelNumber = 28;
+            level28.LevelName = @"TEMPLE OF OSTX";
 
-            level31.LevelData[0] = "PR:1:4:0,PR:1:4:5,PR:2:4:8,PR:2:4:10,PR:4:4:12,PR:4:4:15,PR:6:4:18,PR:6:4:20,PR:8:4:22,PR:8:4:25,PR:1:8:30,PR:1:8:31,PR:1:8:32,PR:1:8:33,PR:1:8:34,PR:1:8:35,PR:18:8:40,HA:2:2:60,SD:1:1:1,CR:16:0:2,KY:5:0:2";
-            level31.LevelData[1] = "PR:2:4:0,PR:2:4:5,PR:4:4:8,PR:4:4:10,PR:6:4:12,PR:6:4:15,PR:8:4:18,PR:8:4:20,PR:10:4:22,PR:10:4:25,PR:1:8:30,PR:1:8:31,PR:1:8:32,PR:1:8:33,PR:1:8:34,PR:1:8:35,PR:20:8:40,HA:4:2:60,SD:1:1:1,CR:16:0:2,KY:5:0:2";
-            level31.LevelData[2] = "PR:4:4:0,PR:4:4:5,PR:6:4:8,PR:6:4:10,PR:8:4:12,PR:8:4:15,PR:10:4:18,PR:10:4:20,PR:12:4:22,PR:12:4:25,PR:2:8:30,PR:2:8:31,PR:2:8:32,PR:2:8:33,PR:2:8:34,PR:2:8:35,PR:22:8:40,HA:6:2:60,SD:1:1:1,CR:16:0:2,KY:5:0:2";
+            level28.LevelData[0] = "PR:1:4:0,PR:1:4:5,PR:2:4:8,PR:2:4:10,PR:4:4:12,PR:4:4:15,PR:6:4:18,PR:6:4:20,PR:8:4:22,PR:8:4:25,PR:1:8:30,PR:1:8:31,PR:1:8:32,PR:1:8:33,PR:1:8:34,PR:1:8:35,PR:18:8:40,HA:2:2:60,SD:1:1:1,CR:16:0:2,KY:5:0:2";
+            level28.LevelData[1] = "PR:2:4:0,PR:2:4:5,PR:4:4:8,PR:4:4:10,PR:6:4:12,PR:6:4:15,PR:8:4:18,PR:8:4:20,PR:10:4:22,PR:10:4:25,PR:1:8:30,PR:1:8:31,PR:1:8:32,PR:1:8:33,PR:1:8:34,PR:1:8:35,PR:20:8:40,HA:4:2:60,SD:1:1:1,CR:16:0:2,KY:5:0:2";
+            level28.LevelData[2] = "PR:4:4:0,PR:4:4:5,PR:6:4:8,PR:6:4:10,PR:8:4:12,PR:8:4:15,PR:10:4:18,PR:10:4:20,PR:12:4:22,PR:12:4:25,PR:2:8:30,PR:2:8:31,PR:2:8:32,PR:2:8:33,PR:2:8:34,PR:2:8:35,PR:22:8:40,HA:6:2:60,SD:1:1:1,CR:16:0:2,KY:5:0:2";
 
-            level31.IsLocked = true;
-            level31.IsBossLevel = false;
-            level31.TimeLimit = 60;
-            levelData.Add(level31);
+            level28.IsLocked = true;
+            level28.IsBossLevel = false;
+            level28.TimeLimit = 60;
+            levelData.Add(level28);
 
             //level 29
             LevelStructure l27 = new LevelStructure();

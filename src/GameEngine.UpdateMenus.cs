@@ -143,12 +143,12 @@ namespace Every_Other_Shooter {
 							crystal.CurrentAnimation = 0;
 
 							key = new Pickup(bonusKey, new Rectangle(0, 0, 48, 20), new Vector2(48/2, 20/2), new Vector2(560, 560), null, null, null, null, null, null, null, null, level);
-							Animation keySheet = new Animation(bonusKey.Width, bonusKey.Height, 1, 0, 0);
+							Animation keyIdle = new Animation(bonusKey.Width, bonusKey.Height, 1, 0, 0);
 							key.pickupType = Pickup.PickupType.KEY;
 							key.Duration = 999;
 							key.currentState = Pickup.CurrentState.IDLE;
-							keySheet.FramesPerSecond = 1;
-							key.Animations.Add(0, keySheet);
+							keyIdle.FramesPerSecond = 1;
+							key.Animations.Add(0, keyIdle);
 							key.CurrentAnimation = 0;
 				
 							slow = new Pickup(slowDown, new Rectangle(0, 0, 64, 64), new Vector2(64/2, 64/2), new Vector2(710, 560), null, null, null, null, null, null, null, null, level);

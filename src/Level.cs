@@ -1082,7 +1082,7 @@ namespace Every_Other_Shooter
                         break;
 
                     case "IHBP":
-                        Laser imppolarLaserHorizontalBottom = new Laser(
+                        Laser impalerLaserHorizontalBottomPatrol = new Laser(
                             gameEngine.impalerLaserVertical, new Rectangle(0, 0,
                             gameEngine.impalerLaserVertical.Width, gameEngine.impalerLaserVertical.Height));
                         Impaler bottomPatrol = new Impaler(gameEngine.impalerSheet, new Rectangle(0, 0,
@@ -1090,7 +1090,7 @@ namespace Every_Other_Shooter
                             new Vector2(GameEngine.center.X, (GameEngine.gameBounds.Bottom - 25)),
                             null, null, null, null, 1, Color.White, SpriteEffects.None,
                             null, 12, false, Impaler.Orientation.HORIZONTAL_BOTTOM, gameEngine.impalerHitMask,
-                            imppolarLaserHorizontalBottom, this);
+                            impalerLaserHorizontalBottomPatrol, this);
                         Animation bottomPatrol2 = new Animation(gameEngine.impalerSheet.Width,
                             gameEngine.impalerSheet.Height, 4, 0, 0);
                         bottomPatrol2.FramesPerSecond = 25;
@@ -1716,25 +1716,25 @@ namespace Every_Other_Shooter
             }
 
             // CHECK COLLISIONS WITH PICKUPS
-            for (int pickup = 0; pickup < pickups.Count; pickup++)
+            for (int pickupIndex = 0; pickupIndex < pickups.Count; pickupIndex++)
             {
-                if (pickups[pickup].TransformedPixelCollision(player))
+                if (pickups[pickupIndex].TransformedPixelCollision(player))
                 {
                     if (player != null && player.isAlive) // check for valid entity
                     {
-                        Pickup pickup1 = (Pickup)pickups[pickup];
-                        if (!pickup1.Immune)
+                        Pickup pickup = (Pickup)pickups[pickupIndex];
+                        if (!pickup.Immune)
                         {
-                            switch (pickup1.pickupType)
+                            switch (pickup.pickupType)
                             {
                                 case Pickup.PickupType.SMART_BOMB:
                                     player.TriggerSmartBomb();
-                                    pickup1.markedForDeletion = true;
+                                    pickup.markedForDeletion = true;
                                     break;
 
                                 case Pickup.PickupType.KEY:
-                                    pickup1.currentState = Pickup.CurrentState.COLLECTED;
-                                    pickup1.Immune = true;
+                                    pickup.currentState = Pickup.CurrentState.COLLECTED;
+                                    pickup.Immune = true;
                                     GameEngine.soundBank.PlayCue("CashIn");
                                     keysCollected++;
                                     gameEngine.gameStats.totalKeys++;
@@ -1742,15 +1742,15 @@ namespace Every_Other_Shooter
 
                                 case Pickup.PickupType.SLOW_DOWN:
                                     player.TriggerSlowDown();
-                                    pickup1.markedForDeletion = true;
+                                    pickup.markedForDeletion = true;
                                     chunkSystems.Add(new ChunkEmitter(ChunkEmitter.ChunkEffect.LEFT_SLASH,
                                     new Rectangle(0, 0, 1280, 720), gameEngine.slowDown, new Rectangle(0, 0,
                                     gameEngine.slowDown.Width, gameEngine.slowDown.Height),
-                                    pickups[pickup].pos, 2, 2, true, false, false, true, true));
+                                    pickups[pickupIndex].pos, 2, 2, true, false, false, true, true));
                                     chunkSystems.Add(new ChunkEmitter(ChunkEmitter.ChunkEffect.RIGHT_SLASH,
                                        new Rectangle(0, 0, 1280, 720), gameEngine.slowDown, new Rectangle(0, 0,
                                        gameEngine.slowDown.Width, gameEngine.slowDown.Height),
-                                       pickups[pickup].pos, 2, 2, true, false, false, true, true));
+                                       pickups[pickupIndex].pos, 2, 2, true, false, false, true, true));
                                     GameEngine.soundBank.PlayCue("SlowDown");
                                     break;
                             }
